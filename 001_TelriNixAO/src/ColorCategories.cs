@@ -30,9 +30,8 @@ namespace TelriNix.AO
             // A group may carry more than one string after its label; this one has three.
             chat.Items.Add(new ColorGroup("Private messages", "ct_itell", "ctch_tell", "CCTellColor"));
             chat.Items.Add(new ColorGroup("OOC", "ctch_newbie", "CCNewbieColor"));
-            // The second string here is a full sentence, unlike the short tokens passed to the
-            // other groups.
-            chat.Items.Add(new ColorGroup("Misc.", "This is used various places, among others Org Leaders chat, and Social chat on TestLive", "ctch_misc", "CCMiscColor"));
+            // The second string here is the group's tooltip, and its two colours follow as an array.
+            chat.Items.Add(new ColorGroup("Misc.", "This is used various places, among others Org Leaders chat, and Social chat on TestLive", new string[] { "ctch_misc", "CCMiscColor" }));
             items.Add(chat);
 
             Category chat2 = new Category("Chat (cont.)");

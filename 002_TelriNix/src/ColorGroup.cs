@@ -7,7 +7,7 @@ namespace TelriNix
 		/// <summary>
 		/// The colours are copied into the group's own list; a null array throws from AddRange.
 		/// </summary>
-		public ColorGroup(string text, string[] colors)
+		public ColorGroup(string text, params string[] colors)
 		{
 			this.text = text;
 			this.colors.AddRange(colors);

@@ -1,11 +1,32 @@
 using System.Collections.Generic;
-using Twp.Utilities;
+using Zenvodor.FC;
+using Zenvodor.Utilities;
 
 namespace TelriNix
 {
     public interface IColorCategories
     {
         List<Category> Items { get; }
+    }
+
+    public interface IGameMode
+    {
+        string Name { get; }
+        string GameID { get; }
+        string Path { get; }
+        bool SupportsGuiChange { get; }
+        string[] AvailableGuis { get; }
+        string CurrentGui { get; set; }
+        XmlFile XmlFile { get; }
+        TextColors Colors { get; }
+        IColorCategories Categories { get; }
+        System.Resources.ResourceManager Resources { get; }
+        bool Initialize(IniSection settings);
+        bool WritePrefs();
+        void Cleanup();
+        bool Browse();
+        bool CreateGui(string name);
+        bool SupportsSplitColors { get; }
     }
 
     public interface IGameModeHost

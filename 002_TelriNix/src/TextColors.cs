@@ -1,12 +1,12 @@
 using System;
 using System.Xml;
 using System.Resources;
-using Twp.FC;
+using Zenvodor.FC;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using Twp.Utilities;
+using Zenvodor.Utilities;
 
 namespace TelriNix
 {
