@@ -38,6 +38,14 @@ namespace TelriNix.Tests
             return Path.Combine(path, "cd_image", "gui", name, "TextColors.xml");
         }
 
+        /// <summary>
+        /// The backup of the Default skin's colour file, named after the library's product.
+        /// </summary>
+        private string BackupFile
+        {
+            get { return Path.Combine(path, "cd_image", "gui", "Default", "TelriNix_TextColors.xml"); }
+        }
+
         private void Initialize()
         {
             IniSection settings = new IniSection();
@@ -118,8 +126,7 @@ namespace TelriNix.Tests
             string saved = File.ReadAllText(Skin("Default"));
             Assert.Contains("name=\"CCClanColor\" color=\"0x102030\"", saved);
             Assert.Contains("font-family=\"Verdana\" speed=\"5\" waitonscreen=\"2.25\"", saved);
-            string backup = Path.Combine(Path.GetDirectoryName(Skin("Default")), "TelriNix_TextColors.xml");
-            Assert.Equal(old, File.ReadAllText(backup));
+            Assert.Equal(old, File.ReadAllText(BackupFile));
         }
 
         [Fact]
@@ -147,8 +154,7 @@ namespace TelriNix.Tests
         {
             Initialize();
             mode.Colors.Backup();
-            string backup = Path.Combine(Path.GetDirectoryName(Skin("Default")), "TelriNix_TextColors.xml");
-            Assert.Equal(File.ReadAllText(Skin("Default")), File.ReadAllText(backup));
+            Assert.Equal(File.ReadAllText(Skin("Default")), File.ReadAllText(BackupFile));
             Assert.Throws<IOException>(() => mode.Colors.Backup());
         }
 
