@@ -185,6 +185,32 @@ namespace TelriNix.Tests
         }
 
         [Fact]
+        public void Restore_and_RestoreDefaults_answered_Yes_reload_the_copied_file()
+        {
+            Initialize();
+            mode.Colors["CCClanColor"].Color = Color.FromArgb(0x10, 0x20, 0x30);
+            mode.Colors.Save((ProgressBar)null);
+            // The question box is answered Yes as soon as it shows.
+            using (Timer answer = new Timer { Interval = 200 })
+            {
+                answer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        form.DialogResult = DialogResult.Yes;
+                    }
+                };
+                answer.Start();
+                mode.Colors.Restore();
+                Assert.Equal("0xFF8000", mode.Colors["CCClanColor"].ColorName);
+
+                mode.CurrentGui = "Dark";
+                mode.Colors.RestoreDefaults();
+                Assert.Equal("0xFFFF00", mode.Colors["CCInfoHeadline"].ColorName);
+            }
+        }
+
+        [Fact]
         public void CreateGui_copies_Default_into_a_new_skin_only()
         {
             Initialize();

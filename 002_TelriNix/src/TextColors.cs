@@ -609,6 +609,7 @@ namespace TelriNix
 				if (result == DialogResult.Yes)
 				{
 					File.Copy(BackupFileName, xmlFile.FileName, true);
+					xmlFile.Load(xmlFile.FileName);
 					Load();
 				}
 			}
@@ -634,6 +635,7 @@ namespace TelriNix
 				if (result == DialogResult.Yes)
 				{
 					File.Copy(DefaultFileName, xmlFile.FileName, true);
+					xmlFile.Load(xmlFile.FileName);
 					Load();
 				}
 			}
