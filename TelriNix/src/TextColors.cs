@@ -204,7 +204,7 @@ namespace TelriNix
 			: base(element)
 		{}
 
-		#region BodyFontSize
+		#region FontSize
 
 		private XmlNode  fontSizeNode;
 		public string FontSize
